@@ -58,7 +58,7 @@ namespace DisplayControl
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            string[] comPorts = System.IO.Ports.SerialPort.GetPortNames();
+            string[] comPorts = SerialPort.GetPortNames();
 
             foreach (var port in comPorts)
             {
@@ -82,7 +82,7 @@ namespace DisplayControl
             {
                 byte[] byteToSend = new byte[] { 0x01, 0xA0, 0x0A, 0x00, 0x00, 0x00, 0x0D, 0x0D };
                 // Only byte 3 carries the character; non-ASCII characters become '?' (0x3F).
-                byteToSend[3] = System.Text.Encoding.ASCII.GetBytes(tbText.Text[i].ToString())[0];
+                byteToSend[3] = Encoding.ASCII.GetBytes(tbText.Text[i].ToString())[0];
                 byteToSend[4] = charPos;
                 // Colour code is the list index plus one: first item 1, third 3.
                 byteToSend[5] = Convert.ToByte(cbTextColor.SelectedIndex + 0x01);

@@ -90,22 +90,20 @@ namespace DisplayTest
             ClearDisplay();
             charPos = 0;
 
-            string s = "Test-ABcd123";
-            int y = 0;
+            string testData = "Test-ABcd123";
 
-            for (int i = 0; i < s.Length; i++)
+            for (int i = 0; i < testData.Length; i++)
             {
                 byte[] buffer = { 0X01, 0XA0, 0X0A, 0X00, 0X00, 0X00, 0X0D, 0X0D };
                 // Byte 3 is the ASCII code of the character; byte 4 its position.
-                buffer[3] = Encoding.ASCII.GetBytes(s)[i];
+                buffer[3] = Encoding.ASCII.GetBytes(testData)[i];
                 buffer[4] = charPos;
                 // Byte 5 counts packets from 1, so the 12 characters get 1 to 12.
-                buffer[5] = Convert.ToByte(y + 1);
+                buffer[5] = Convert.ToByte(i + 1);
 
                 serial.Write(buffer, 0, buffer.Length);
 
                 charPos = (byte)(charPos + 5);
-                y = y + 1;
 
                 Thread.Sleep(10);
             }
